@@ -29,7 +29,7 @@ public class ObjPool{
 	/// With haveEffect set, preObj must carry ObjectEffectPool, and each pooled object gets one
 	/// paired effect.
 	/// </summary>
-	public void InitObj(Transform traParent)
+	public void InitObj(Transform traParent = null)
 	{
 		tranParent = traParent;
 

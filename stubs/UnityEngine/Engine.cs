@@ -69,6 +69,9 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>The scene's objects, active or not, for the host that finds and shows them.</summary>
+        public static GameObject[] SceneObjects() { return objects.Where(go => go.InScene).ToArray(); }
+
         public static void PressKey(KeyCode key) { keysDown.Add(key); }
 
         public static void Run(float seconds) { Frames((int)Math.Round(seconds / FrameLength)); }

@@ -29,8 +29,6 @@ using Spine.Unity;
 			numberSu2++;
 			yield return new WaitForSeconds (seconds);
 			attack = false;
-			// The index is drawn from enemies.Length but used on su2, so su2 needs at least as
-			// many entries as enemies.
 			Instantiate (su2 [index], transform.position, Quaternion.identity);
 			isSpawning = false;
 		}
@@ -62,7 +60,7 @@ using Spine.Unity;
 			// isSpawning stays true until the coroutine spawns, so only one spawn is ever pending.
 			if (!isSpawning) {
 				isSpawning = true;
-				int valRan = Random.Range (0, enemies.Length);
+				int valRan = Random.Range (0, su2.Length);
 				StartCoroutine (SpawnObject (valRan, Random.Range (minTime, maxTime)));
 			}
 		}

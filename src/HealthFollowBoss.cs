@@ -10,5 +10,6 @@ public class HealthFollowBoss : MonoBehaviour {
 		player = GameObject.FindGameObjectWithTag ("Boss").transform;
 	}
 	void Update () {
+		transform.position = player.position + offset;
 	}
 }

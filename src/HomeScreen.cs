@@ -12,6 +12,6 @@ public class HomeScreen : MonoBehaviour {
 
     public void Restore()
     {
-        
+        Purchaser.m_Instance.RestorePurchases();
     }
 }

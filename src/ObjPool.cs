@@ -87,7 +87,7 @@ public class ObjPool{
 
 	public GameObject GetEffectObjWithEffect(GameObject effect)
 	{
-		foreach (GameObject obj in ListObjPool )
+		foreach (GameObject obj in ListEffectObjPool )
 		{
 			if (!obj.activeInHierarchy)
 				return obj;

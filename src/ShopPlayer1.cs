@@ -67,7 +67,7 @@ public class ShopPlayer1 : MonoBehaviour
 
             if (PlayerPrefs.GetFloat("MagnetPowerPlayer1", 0) <= 1.0f)
             {
-                magnetCost.text = string.Empty + PlayerPrefs.GetInt("MagnetCostPlayer1", 3000);
+                magnetCost.text = string.Empty + PlayerPrefs.GetInt("MagnetCostPlayer1", 2000);
             }
             else
             {

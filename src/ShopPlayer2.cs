@@ -67,7 +67,7 @@ public class ShopPlayer2 : MonoBehaviour
 
             if (PlayerPrefs.GetFloat("MagnetPowerPlayer2", 0) <= 1.0f)
             {
-                magnetCost.text = string.Empty + PlayerPrefs.GetInt("MagnetCostPlayer2", 3000);
+                magnetCost.text = string.Empty + PlayerPrefs.GetInt("MagnetCostPlayer2", 2000);
             }
             else
             {

@@ -62,7 +62,7 @@ public class ShopPlayer3 : MonoBehaviour
             else { rieng2Cost.text = "Full"; }
             if (PlayerPrefs.GetFloat("MagnetPowerPlayer3", 0) <= 1)
             {
-                magnetCost.text = "" + PlayerPrefs.GetInt("MagnetCostPlayer3", 3000);
+                magnetCost.text = "" + PlayerPrefs.GetInt("MagnetCostPlayer3", 2000);
             }
             else { magnetCost.text = "Full"; }
             if (PlayerPrefs.GetFloat("FastSpeedPowerPlayer3", 0) <= 1)
@@ -162,8 +162,8 @@ public class ShopPlayer3 : MonoBehaviour
     {
         if (TotalCoins.Static.totalCoins >= PlayerPrefs.GetInt("Rieng2CostPlayer3", 3000) && PlayerPrefs.GetFloat("Rieng2PowerPlayer3", 0) <= 1)
         {
-            TotalCoins.Static.SuptractCoins(PlayerPrefs.GetInt("Rieng2CostPlayer3", 2000));
-            PlayerPrefs.SetInt("Rieng2CostPlayer3", PlayerPrefs.GetInt("Rieng2CostPlayer3", 2000) + 1000);
+            TotalCoins.Static.SuptractCoins(PlayerPrefs.GetInt("Rieng2CostPlayer3", 3000));
+            PlayerPrefs.SetInt("Rieng2CostPlayer3", PlayerPrefs.GetInt("Rieng2CostPlayer3", 3000) + 1000);
             // Rieng2InGame is shared across characters like Rieng1InGame, starting at 1 and adding
             // 0.5 per buy.
             PlayerPrefs.SetFloat("Rieng2InGame", PlayerPrefs.GetFloat("Rieng2InGame",1) + 0.5f);

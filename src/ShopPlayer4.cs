@@ -55,7 +55,7 @@ public class ShopPlayer4 : MonoBehaviour
             else { rieng2Cost.text = "Full"; }
             if (PlayerPrefs.GetFloat("MagnetPowerPlayer4", 0) <= 1)
             {
-                magnetCost.text = "" + PlayerPrefs.GetInt("MagnetCostPlayer4", 3000);
+                magnetCost.text = "" + PlayerPrefs.GetInt("MagnetCostPlayer4", 2000);
             }
             else { magnetCost.text = "Full"; }
             if (PlayerPrefs.GetFloat("FastSpeedPowerPlayer4", 0) <= 1)
@@ -123,7 +123,6 @@ public class ShopPlayer4 : MonoBehaviour
         // popup and changes nothing.
         if (TotalCoins.Static.totalCoins >= PlayerPrefs.GetInt("Rieng1CostPlayer4", 2000) && PlayerPrefs.GetFloat("Rieng1PowerPlayer4", 0) <= 1)
         {
-            SoundController.Instance.playSoundFromName("Buy");
             // The coins are charged at the current price before that price rises by 1000.
             TotalCoins.Static.SuptractCoins(PlayerPrefs.GetInt("Rieng1CostPlayer4", 2000));
             // Prices climb 2000, 3000, 4000 and so on, one step per purchase.
@@ -144,8 +143,8 @@ public class ShopPlayer4 : MonoBehaviour
     {
         if (TotalCoins.Static.totalCoins >= PlayerPrefs.GetInt("Rieng2CostPlayer4", 3000) && PlayerPrefs.GetFloat("Rieng2PowerPlayer4", 0) <= 1)
         {
-            TotalCoins.Static.SuptractCoins(PlayerPrefs.GetInt("Rieng2CostPlayer4", 2000));
-            PlayerPrefs.SetInt("Rieng2CostPlayer4", PlayerPrefs.GetInt("Rieng2CostPlayer4", 2000) + 1000);
+            TotalCoins.Static.SuptractCoins(PlayerPrefs.GetInt("Rieng2CostPlayer4", 3000));
+            PlayerPrefs.SetInt("Rieng2CostPlayer4", PlayerPrefs.GetInt("Rieng2CostPlayer4", 3000) + 1000);
             // This key is shared with the other characters' shops and starts at 1 before its 0.5
             // steps.
             PlayerPrefs.SetFloat("Rieng2InGame", PlayerPrefs.GetFloat("Rieng2InGame",1) + 0.5f);

@@ -99,6 +99,7 @@ public static class Program
     static void Show(GameObject go, string indent)
     {
         string line = indent + go.name + " " + go.transform.position;
+        if (go.transform.localScale != Vector3.one) line += " scale " + go.transform.localScale;
         Text text = go.GetComponent<Text>();
         Image image = go.GetComponent<Image>();
         SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();

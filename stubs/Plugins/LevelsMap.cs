@@ -7,7 +7,7 @@ namespace Assets.Plugins.SmartLevelsMap.Scripts
     public class LevelsMap : MonoBehaviour
     {
         public static bool IsLockMouse { get; private set; }
-        public static int CharacterLevel { get; private set; }
+        public static int CharacterLevel { get; private set; } = 1;
 
         public static void SetLockMouse(bool value)
         {

@@ -28,6 +28,7 @@ public abstract class GameTest : IDisposable
         ChangeScenesEvent.eventchange = EventChange.None;
         ShopMenu.indexPlayer = 0;
         LevelsMap.SetLockMouse(false);
+        LevelsMap.TeleportToLevel(1);
         Console.SetOut(log);
     }
 

@@ -169,6 +169,7 @@ public class LevelTests : GameTest
         Level();
         Touch("Home", "SkinFly");
         Assert.Contains("sound: Home", Log);
+        Assert.Equal(1, Count("CoinAttack(Clone)"));
         Assert.Equal("Point", Find("CoinAttack(Clone)").GetComponent<Animator>().currentState);
         Assert.Equal(new Vector3(3, 0, 0), Find("CoinAttack(Clone)").transform.position);
         Assert.Equal(2, Count("EffectDie(Clone)"));
@@ -337,7 +338,9 @@ public class LevelTests : GameTest
         Engine.Run(0.2f);
         Assert.Equal(1, Count("MonkeyEnemy(Clone)"));
         Assert.InRange(Find("MonkeyEnemy(Clone)").transform.position.x, 11f, 12f);
-        Engine.Run(4);
+        Engine.Run(3.5f);
+        Assert.Equal(1, Count("MonkeyEnemy(Clone)"));
+        Engine.Run(0.5f);
         Assert.Equal(2, Count("MonkeyEnemy(Clone)"));
     }
 

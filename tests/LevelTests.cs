@@ -342,6 +342,12 @@ public class LevelTests : GameTest
         Assert.Equal(1, Count("MonkeyEnemy(Clone)"));
         Engine.Run(0.5f);
         Assert.Equal(2, Count("MonkeyEnemy(Clone)"));
+
+        Find("Fade").GetComponent<LoadingSceneEffect>().fadeSpeed = 0.01f;
+        ObstacleController._static.CompleteGame();
+        Assert.Equal(EventChange.NextMap, ChangeScenesEvent.eventchange);
+        Engine.Run(5);
+        Assert.Equal(2, Count("MonkeyEnemy(Clone)"));
     }
 
     [Fact]

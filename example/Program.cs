@@ -43,7 +43,7 @@ public static class Program
         }
     }
 
-    static GameObject Find(string name)
+    public static GameObject Find(string name)
     {
         GameObject go = Engine.SceneObjects().Where(o => o.name == name).OrderBy(o => !o.activeInHierarchy).FirstOrDefault();
         if (!go) Console.WriteLine("no object named " + name);

@@ -50,7 +50,7 @@ public abstract class GameTest : IDisposable
 
     protected static GameObject Find(string name)
     {
-        return Engine.SceneObjects().Where(o => o.name == name).OrderBy(o => !o.activeInHierarchy).First();
+        return Program.Find(name);
     }
 
     protected static int Count(string name)

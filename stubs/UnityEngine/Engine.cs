@@ -187,17 +187,18 @@ namespace UnityEngine
             {
                 if (c is MonoBehaviour b) { StopCoroutines(b); if (b.awoken && b.enabled && b.owner.activeInHierarchy) Call(b, "OnDisable", null); }
                 c.destroyed = true;
-                invokes.RemoveAll(i => i.target == c);
+                invokes.RemoveAll(i => i.target.destroyed);
                 return;
             }
             GameObject go = obj is GameObject g ? g : ((Component)obj).gameObject;
             if (go.activeInHierarchy) go.SetActive(false);
             foreach (GameObject part in go.Subtree().ToArray())
             {
-                foreach (Component part2 in part.components) { part2.destroyed = true; invokes.RemoveAll(i => i.target == part2); }
+                foreach (Component part2 in part.components) part2.destroyed = true;
                 part.destroyed = true;
                 objects.Remove(part);
             }
+            invokes.RemoveAll(i => i.target.destroyed);
             go.transform.SetParent(null);
         }
 

@@ -64,7 +64,8 @@ public static class Program
         {
             MethodInfo target = script.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance);
             if (target == null) continue;
-            target.Invoke(script, target.GetParameters().Length == 0 ? null : new object[] { argument });
+            ParameterInfo[] parameters = target.GetParameters();
+            target.Invoke(script, parameters.Length == 0 ? null : new object[] { Convert.ChangeType(argument, parameters[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) });
             return;
         }
         Console.WriteLine("no public method " + method + " on " + objectName);

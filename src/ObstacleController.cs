@@ -17,8 +17,6 @@ public class ObstacleController : MonoBehaviour
     void Start()
     {
         // timeEnemy may have been set by a boss in its Awake.
-        isComplete = false;
-        CancelInvoke();
         Invoke("SpawnObstacle", timeEnemy);
     }
 

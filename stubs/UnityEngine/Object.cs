@@ -55,8 +55,6 @@ namespace UnityEngine
         [NonSerialized] internal readonly List<Component> components = new List<Component>();
         [NonSerialized] readonly Transform ownTransform;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -120,8 +118,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return GetComponents<T>().FirstOrDefault(); }
 
-        public Component GetComponent(Type type) { return Live().FirstOrDefault(type.IsInstanceOfType); }
-
         public T[] GetComponents<T>() { return Live().OfType<T>().ToArray(); }
 
         public T[] GetComponentsInChildren<T>()
@@ -144,8 +140,6 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
         }
 
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-
         public static GameObject FindGameObjectWithTag(string tag)
         {
             return Engine.objects.FirstOrDefault(go => go.tag == tag && go.activeInHierarchy);
@@ -160,7 +154,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return owner; } }
         public Transform transform { get { return owner.transform; } }
         public override string name { get { return owner.name; } set { owner.name = value; } }
-        public string tag { get { return owner.tag; } set { owner.tag = value; } }
 
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public T[] GetComponents<T>() { return owner.GetComponents<T>(); }

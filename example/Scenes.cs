@@ -135,11 +135,7 @@ public static class Scenes
         GameObject effect = Engine.Prefab("EffectDie");
         effect.AddComponent<ParticleSystem>();
         effect.AddComponent<TimeHideParticle>();
-        GameObject weapon = Engine.Prefab("MonkeyWeapon");
-        weapon.tag = "BossWeapon";
-        Trigger<LeftWeapon>(weapon).target = new Vector3(-6, 0, 0);
-        weapon.GetComponent<LeftWeapon>().speed = 6;
-        weapon.GetComponent<LeftWeapon>().rotateSpeed = 360;
+        GameObject weapon = Weapon("MonkeyWeapon", 6);
         GameObject monkeyPrefab = Engine.Prefab("MonkeyEnemy");
         Monkey(monkeyPrefab, weapon, effect);
 
@@ -217,14 +213,21 @@ public static class Scenes
         monkey.effectPool = effects;
     }
 
+    /// <summary>A weapon prefab that flies at the player's place.</summary>
+    static GameObject Weapon(string name, float speed)
+    {
+        GameObject weapon = Engine.Prefab(name);
+        weapon.tag = "BossWeapon";
+        LeftWeapon flight = Trigger<LeftWeapon>(weapon);
+        flight.target = new Vector3(-6, 0, 0);
+        flight.speed = speed;
+        flight.rotateSpeed = 360;
+        return weapon;
+    }
+
     static void Boss(GameObject effect)
     {
-        GameObject bullet = Engine.Prefab("BossBullet");
-        bullet.tag = "BossWeapon";
-        LeftWeapon flight = Trigger<LeftWeapon>(bullet);
-        flight.target = new Vector3(-6, 0, 0);
-        flight.speed = 8;
-        flight.rotateSpeed = 360;
+        GameObject bullet = Weapon("BossBullet", 8);
         GameObject die = Engine.Prefab("BossDie");
         die.AddComponent<SpriteRenderer>();
 

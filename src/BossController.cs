@@ -45,7 +45,7 @@ public class BossController : MonoBehaviour
     private Vector3 localScaleRight = new Vector3(1, 1, 1);
     private Vector3 localRotateLeft = new Vector3(0, 0, -90f);
     private Vector3 localRotateRight = new Vector3(0, 0, 90f);
-    private float timeSpeed;
+    private float timeSpeed = 0.1f;
     private bool isDie;
     private Rigidbody2D rb;
 
@@ -209,7 +209,7 @@ public class BossController : MonoBehaviour
                     {
                         myTransform.localScale = localScaleRight;
                     }
-                    else if (posCenter.x < myTransform.position.x)
+                    else if (pos.x < myTransform.position.x)
                     {
                         myTransform.localScale = localScaleLeft;
                     }

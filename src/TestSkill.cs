@@ -28,9 +28,9 @@ public class TestSkill : MonoBehaviour {
 
     void Update()
     {
-        // Negating x mirrors the position; flipping the y scale mirrors the sprite to match.
+        // Negating x mirrors the position; flipping the x scale mirrors the sprite to match.
         myTrans.position = new Vector3(- trans.position.x, trans.position.y, trans.position.z);
-        myTrans.localScale = new Vector3(trans.localScale.x, -trans.localScale.y, trans.localScale.z);
+        myTrans.localScale = new Vector3(-trans.localScale.x, trans.localScale.y, trans.localScale.z);
         myTrans.localEulerAngles = trans.localEulerAngles;
     }
 

@@ -173,6 +173,31 @@ public class BossTests : GameTest
     [InlineData(typeof(BossAI3))]
     public void PathBossWaitsJumpsAndTurns(Type aiType)
     {
+        PathBoss(aiType, true);
+        Transform boss = Find("Boss").transform;
+        Engine.Run(1);
+        Assert.Equal(3f, boss.position.x);
+        Assert.Equal(-1f, boss.localScale.x);
+        Engine.Run(1.2f);
+        Assert.True(boss.position.x < 2f);
+        Assert.Equal(270f, boss.localEulerAngles.z, 1);
+        Engine.Run(1.1f);
+        Assert.Equal(3f, boss.position.x);
+        Assert.True(Count("Shot(Clone)") >= 1);
+        Engine.Run(0.6f);
+        Assert.True(boss.position.x < 3f);
+    }
+
+    [Fact]
+    public void PathBossWithoutGroundCheckStillWalks()
+    {
+        PathBoss(typeof(BossAI2), false);
+        Engine.Run(2.5f);
+        Assert.True(Find("Boss").transform.position.x < 2f);
+    }
+
+    static void PathBoss(Type aiType, bool checkGround)
+    {
         BossController controller = null;
         Build(() =>
         {
@@ -186,7 +211,7 @@ public class BossTests : GameTest
             boss.AddComponent<BossHealth>().healthBar = Scenes.Make("Bar").AddComponent<SpriteRenderer>();
             controller = boss.AddComponent<BossController>();
             controller.objShoot = Engine.Prefab("Shot");
-            controller.checkGround = true;
+            controller.checkGround = checkGround;
             controller.posCheckGround = Scenes.Make("Check", boss.transform).transform;
             dynamic ai = boss.AddComponent(aiType);
             ai.controller = controller;
@@ -197,18 +222,6 @@ public class BossTests : GameTest
                 new PathAIMove { posMove = Scenes.Make("Node1", null, -3, 0).transform, canNextMove = new[] { 0 } }
             };
         });
-        Transform boss = Find("Boss").transform;
-        Engine.Run(1);
-        Assert.Equal(3f, boss.position.x);
-        Assert.Equal(-1f, boss.localScale.x);
-        Engine.Run(1.2f);
-        Assert.True(boss.position.x < 2f);
-        Assert.Equal(270f, boss.localEulerAngles.z, 1);
-        Engine.Run(1.1f);
-        Assert.Equal(3f, boss.position.x);
-        Assert.True(Count("Shot(Clone)") >= 1);
-        Engine.Run(0.6f);
-        Assert.True(boss.position.x < 3f);
     }
 
     [Fact]

@@ -78,7 +78,7 @@ public class LevelTests : GameTest
         mirror.AddComponent<TestSkill>().color = new Color32(10, 20, 30, 255);
         Engine.Frames(2);
         Assert.Equal(new Vector3(6, 0, 0), mirror.transform.position);
-        Assert.Equal(-1f, mirror.transform.localScale.y);
+        Assert.Equal(new Vector3(-1, 1, 1), mirror.transform.localScale);
         Touch("Mirror", "Monkey");
         Assert.False(Find("Monkey").activeSelf);
     }

@@ -198,7 +198,6 @@ public class BossTests : GameTest
 
     static void PathBoss(Type aiType, bool checkGround)
     {
-        BossController controller = null;
         Build(() =>
         {
             Scenes.Make("Player", null, -6, 0, "Player").AddComponent<PlayerController>().groundCheck = Scenes.Make("Feet").transform;
@@ -209,7 +208,7 @@ public class BossTests : GameTest
             GameObject boss = Scenes.Make("Boss", null, 3, 0, "Boss");
             boss.AddComponent<SkeletonAnimation>().animationLength = 0.5f;
             boss.AddComponent<BossHealth>().healthBar = Scenes.Make("Bar").AddComponent<SpriteRenderer>();
-            controller = boss.AddComponent<BossController>();
+            BossController controller = boss.AddComponent<BossController>();
             controller.objShoot = Engine.Prefab("Shot");
             controller.checkGround = checkGround;
             controller.posCheckGround = Scenes.Make("Check", boss.transform).transform;

@@ -40,7 +40,7 @@ public class NewSu : MonoBehaviour
         dir[1] = target;
         for (int i = 0; i < 3; i++)
         {
-          GameObject ob = (GameObject)Instantiate(manhVo, transform.position, Quaternion.identity);
+          GameObject ob = Instantiate(manhVo, transform.position, Quaternion.identity);
           // Each manhVo needs a TrungVo component, or this line fails.
           ob.GetComponent<TrungVo>().target = dir[i];
         }

@@ -242,9 +242,9 @@ public class BossController : MonoBehaviour
     /// </summary>
     IEnumerator AttackBoss4()
     {
-        objShoot.gameObject.SetActive(true);
+        objShoot.SetActive(true);
         yield return new WaitForSeconds(1f);
-        objShoot.gameObject.SetActive(false);
+        objShoot.SetActive(false);
     }
 
     public void AttackPlayer()

@@ -34,8 +34,8 @@ public class SkinManager : MonoBehaviour
         checkBoxFire = GameObject.FindGameObjectWithTag("ChecBoxFire");
         checkBoxShuriken = GameObject.FindGameObjectWithTag("CheckBoxShuriken");
         playerController = GetComponent<PlayerController>();
-        checkBoxFire.gameObject.SetActive(false);
-        checkBoxShuriken.gameObject.SetActive(false);
+        checkBoxFire.SetActive(false);
+        checkBoxShuriken.SetActive(false);
         isFireIndicator = false;
         isIceIndicator = false;
         if (isPlayer3)

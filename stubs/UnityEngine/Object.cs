@@ -64,7 +64,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return ownTransform; } }
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return active; } }
 
         /// <summary>Active with all its parents, and in the scene rather than in a prefab.</summary>

@@ -48,7 +48,7 @@ public class ShopPlayer1 : MonoBehaviour
             {
                 // The default must match the one used in BuyRieng1Power. Otherwise a player with
                 // no saved price sees one amount but is charged another.
-                rieng1Cost.text = string.Empty + PlayerPrefs.GetInt("Rieng1CostPlayer1", 2000);
+                rieng1Cost.text = "" + PlayerPrefs.GetInt("Rieng1CostPlayer1", 2000);
             }
             else
             {
@@ -57,7 +57,7 @@ public class ShopPlayer1 : MonoBehaviour
 
             if (PlayerPrefs.GetFloat("Rieng2PowerPlayer1", 0) <= 1.0f)
             {
-                rieng2Cost.text = string.Empty + PlayerPrefs.GetInt("Rieng2CostPlayer1", 3000);
+                rieng2Cost.text = "" + PlayerPrefs.GetInt("Rieng2CostPlayer1", 3000);
             }
             else
             {
@@ -67,7 +67,7 @@ public class ShopPlayer1 : MonoBehaviour
 
             if (PlayerPrefs.GetFloat("MagnetPowerPlayer1", 0) <= 1.0f)
             {
-                magnetCost.text = string.Empty + PlayerPrefs.GetInt("MagnetCostPlayer1", 2000);
+                magnetCost.text = "" + PlayerPrefs.GetInt("MagnetCostPlayer1", 2000);
             }
             else
             {
@@ -76,7 +76,7 @@ public class ShopPlayer1 : MonoBehaviour
 
             if (PlayerPrefs.GetFloat("FastSpeedPowerPlayer1", 0) <= 1.0f)
             {
-                fastSpeedCost.text = string.Empty + PlayerPrefs.GetInt("FastSpeedCostPlayer1", 3000);
+                fastSpeedCost.text = "" + PlayerPrefs.GetInt("FastSpeedCostPlayer1", 3000);
             }
             else
             {
@@ -85,7 +85,7 @@ public class ShopPlayer1 : MonoBehaviour
 
             if (PlayerPrefs.GetFloat("X2CoinPowerPlayer1", 0) <= 1.0f)
             {
-                x2CoinCost.text = string.Empty + PlayerPrefs.GetInt("X2CoinCostPlayer1", 2000);
+                x2CoinCost.text = "" + PlayerPrefs.GetInt("X2CoinCostPlayer1", 2000);
             }
             else
             {
@@ -96,7 +96,7 @@ public class ShopPlayer1 : MonoBehaviour
             {
                 // The key starts with a lowercase "s". It must be spelled exactly this way here
                 // and in BuyShield, or the label and the charge read different entries.
-                shieldCost.text = string.Empty + PlayerPrefs.GetInt("shieldCostPlayer1", 1000);
+                shieldCost.text = "" + PlayerPrefs.GetInt("shieldCostPlayer1", 1000);
             }
             else
             {

@@ -48,7 +48,7 @@ public class ShopPlayer2 : MonoBehaviour
             {
                 // This default must agree with the one charged in BuyRieng1Power, or the shown
                 // price and the amount deducted differ.
-                rieng1Cost.text = string.Empty + PlayerPrefs.GetInt("Rieng1CostPlayer2", 2000);
+                rieng1Cost.text = "" + PlayerPrefs.GetInt("Rieng1CostPlayer2", 2000);
             }
             else
             {
@@ -57,7 +57,7 @@ public class ShopPlayer2 : MonoBehaviour
 
             if (PlayerPrefs.GetFloat("Rieng2PowerPlayer2", 0) <= 1.0f)
             {
-                rieng2Cost.text = string.Empty + PlayerPrefs.GetInt("Rieng2CostPlayer2", 3000);
+                rieng2Cost.text = "" + PlayerPrefs.GetInt("Rieng2CostPlayer2", 3000);
             }
             else
             {
@@ -67,7 +67,7 @@ public class ShopPlayer2 : MonoBehaviour
 
             if (PlayerPrefs.GetFloat("MagnetPowerPlayer2", 0) <= 1.0f)
             {
-                magnetCost.text = string.Empty + PlayerPrefs.GetInt("MagnetCostPlayer2", 2000);
+                magnetCost.text = "" + PlayerPrefs.GetInt("MagnetCostPlayer2", 2000);
             }
             else
             {
@@ -76,7 +76,7 @@ public class ShopPlayer2 : MonoBehaviour
 
             if (PlayerPrefs.GetFloat("FastSpeedPowerPlayer2", 0) <= 1.0f)
             {
-                fastSpeedCost.text = string.Empty + PlayerPrefs.GetInt("FastSpeedCostPlayer2", 3000);
+                fastSpeedCost.text = "" + PlayerPrefs.GetInt("FastSpeedCostPlayer2", 3000);
             }
             else
             {
@@ -85,7 +85,7 @@ public class ShopPlayer2 : MonoBehaviour
 
             if (PlayerPrefs.GetFloat("X2CoinPowerPlayer2", 0) <= 1.0f)
             {
-                x2CoinCost.text = string.Empty + PlayerPrefs.GetInt("X2CoinCostPlayer2", 2000);
+                x2CoinCost.text = "" + PlayerPrefs.GetInt("X2CoinCostPlayer2", 2000);
             }
             else
             {
@@ -95,7 +95,7 @@ public class ShopPlayer2 : MonoBehaviour
             if (PlayerPrefs.GetFloat("ShieldPowerPlayer2", 0) <= 1.0f)
             {
                 // Lowercase "shield" key. It must match BuyShield exactly.
-                shieldCost.text = string.Empty + PlayerPrefs.GetInt("shieldCostPlayer2", 1000);
+                shieldCost.text = "" + PlayerPrefs.GetInt("shieldCostPlayer2", 1000);
             }
             else
             {

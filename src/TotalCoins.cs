@@ -29,6 +29,6 @@ public class TotalCoins : MonoBehaviour
 
     public void UpdateCoins()
     {
-        coinsText.text = string.Empty + totalCoins;
+        coinsText.text = "" + totalCoins;
     }
 }
